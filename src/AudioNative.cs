@@ -8,51 +8,66 @@ using System.Runtime.InteropServices;
 /// </summary>
 public class AudioNative
 {
+	private const string LibraryName = "audionative";
+
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode Initialize();
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode CreateSession(ref AudioNative.InstanceHandle instance, ref AudioNative.SessionConfig config);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode Shutdown(ref AudioNative.InstanceHandle instance);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SetAccountUuid(ref AudioNative.InstanceHandle instance, [MarshalAs(UnmanagedType.LPStr)] string accountUuid);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SetApiKey(ref AudioNative.InstanceHandle instance, [MarshalAs(UnmanagedType.LPStr)] string apiKey);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SetPlayerName(ref AudioNative.InstanceHandle instance, [MarshalAs(UnmanagedType.LPStr)] string playerName);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SetSessionName(ref AudioNative.InstanceHandle instance, [MarshalAs(UnmanagedType.LPStr)] string sessionName);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SendFloatSamples(ref AudioNative.InstanceHandle instance, [In] float[] samples, uint sampleCount, uint sampleRate, uint channels);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SendShortSamples(ref AudioNative.InstanceHandle instance, [In] short[] samples, uint sampleCount, uint sampleRate, uint channels);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode SetTenantPrefix(ref AudioNative.InstanceHandle instance, [MarshalAs(UnmanagedType.LPStr)] string tenantPrefix);
 
 	/// <summary>
 	/// No instance parameter, so one log callback serves every instance.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode RegisterLogCallback(AudioNative.LogCallback callback);
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	public static extern AudioNative.ResultCode RegisterErrorCallback(AudioNative.LogCallback callback);
 
 	public static string GetBuildInfo()
 	{
-		return null;
+		return Marshal.PtrToStringAnsi(GetBuildInfoNative());
 	}
 
 	[MethodImpl(MethodImplOptions.PreserveSig)]
+	[DllImport(LibraryName)]
 	private static extern IntPtr GetBuildInfoNative();
 
 	/// <summary>
