@@ -85,7 +85,7 @@ static int send(session **instance, const float *floats, const short *shorts, un
 	if (!*instance)
 		return report(BAD_INSTANCE, "no session");
 	if (!count || !channels)
-		return report(BAD_AUDIO, "no samples");
+		return report(BAD_AUDIO, "bad audio");
 	if (!rate)
 		return report(BAD_SAMPLE_RATE, "bad sample rate");
 	if (!(**instance)[SESSION_NAME])

@@ -42,6 +42,6 @@ public class EngineTests
 		refused.WriteFloatSamples(new float[1], 8000);
 		AudioStream.ReleaseCallbacks();
 		stream.WriteFloatSamples(new float[1], 8000);
-		Assert.Equal("new session\nno api key\nTOX_BAD_API_KEY: new session\ns: 3 samples, 8000 Hz, 1 channels, peak 0.500\ns: 2 samples, 8000 Hz, 1 channels, peak 0.300\ns: 1 samples, 8000 Hz, 1 channels, peak 0.250\nno samples\nTOX_BAD_AUDIO: refused\n", output.ToString());
+		Assert.Equal("new session\nno api key\nTOX_BAD_API_KEY: new session\ns: 3 samples, 8000 Hz, 1 channels, peak 0.500\ns: 2 samples, 8000 Hz, 1 channels, peak 0.300\ns: 1 samples, 8000 Hz, 1 channels, peak 0.250\nbad audio\nTOX_BAD_AUDIO: refused\n", output.ToString());
 	}
 }
